@@ -1,0 +1,10 @@
+namespace Quavazo.CharMutant
+{
+    /// <summary>
+    /// Contract for a transformation that turns one text into another.
+    /// </summary>
+    public interface ICharMutator
+    {
+        string Mutate(string text);
+    }
+}

@@ -1,0 +1,239 @@
+using System;
+using System.Configuration;
+using System.Collections;
+using System.Data;
+using System.Data.OleDb;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using Quavazo.MonitorServices;
+
+namespace Quavazo.Data
+{
+    public class DBProvider:IDataProvider
+    {
+        SqlConnection conn = null;
+        SqlDataAdapter adapter = null;
+        Hashtable commandTable = null;
+
+		public DBProvider()
+		{
+			conn = new SqlConnection();
+            conn.ConnectionString = ConfigurationSettings.AppSettings["ConnectionString"];
+            Initialize();
+		}
+
+        public DBProvider(String connectionString)
+        {
+            conn = new SqlConnection();
+            conn.ConnectionString = connectionString;
+            Initialize();
+        }
+
+        void Initialize()
+        {
+            if (conn.State == ConnectionState.Open)
+            {
+            }
+            else
+            {
+                adapter = new SqlDataAdapter();
+                commandTable = new Hashtable();
+            }
+         
+        }
+
+        public void Dispose()
+        {
+            if (conn != null)
+            {
+                if (conn.State == ConnectionState.Connecting)
+                {
+                    conn.Close();
+                }
+                conn.Dispose();
+            }
+            GC.Collect();
+        }
+
+        private SqlCommand CreateCommand(String procedureName)
+        {
+            SqlCommand command = null;
+            if (!commandTable.ContainsKey(procedureName))
+            {
+                command = new SqlCommand(procedureName, conn);
+                commandTable.Add(procedureName, command);
+                command.CommandType = CommandType.StoredProcedure;
+                try
+                {
+                    conn.Open();
+                    SqlCommandBuilder.DeriveParameters(command);
+                    conn.Close();
+                }
+                catch (Exception e)
+                {
+                    Console.Write(e.Message);
+                    return null;
+                }
+                return command;
+            }
+            else
+            {
+                return (commandTable[procedureName] as SqlCommand);
+            }
+        }
+
+        public SqlConnection Connection
+        {
+            get
+            {
+                return conn;
+            }
+            set
+            {
+                conn = value;
+            }
+        }
+
+        public SqlDataAdapter DataAdapter {
+            get
+            {
+                return adapter;
+            }
+            set
+            {
+                adapter = value;
+            }
+        }
+
+        public IDataParameters PrepareCommandParamaters(String commandName)
+        {
+            SqlCommand command = CreateCommand(commandName);
+            return new DataParameters(command.Parameters);
+        }
+
+
+        private class DataParameters : IDataParameters
+        {
+            public IDataParameterCollection idp;
+            public DataParameters(IDataParameterCollection dataParameterCollection)
+            {
+                idp = dataParameterCollection;
+            }
+
+            public object this[string name]
+            {
+                get
+                {
+                    return (idp[name] as IDataParameter).Value; 
+                }
+                set
+                {
+                    ((IDataParameter)idp[name]).Value = value;
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// execute command without DataTable
+        /// </summary>
+        public int ExecuteCommand(String procName, IDataParameters dataParameters)
+        {
+            if (procName == null || null == dataParameters)
+            {
+                return -1;
+            }
+            DataParameters dataParams = (DataParameters)dataParameters;
+            int count = 0;
+
+            if (null == commandTable[procName])
+            {
+                return -1;
+            }
+
+            SqlCommand command = commandTable[procName] as SqlCommand;
+            if (dataParams.idp != command.Parameters)
+            {
+                return -1;
+            }
+            try
+            {
+                conn.Open();
+                count = command.ExecuteNonQuery();
+                conn.Close();
+            }
+            catch (Exception ex)
+            {
+                Console.Write(ex.Message);
+                return -1;
+            }
+            return count;
+        }
+
+
+
+        /// <summary>
+        /// execute command with DataTable
+        /// </summary>
+        public int ExecuteCommand(String procName, IDataParameters dataParameters, DataTable dataTable)
+        {
+            DataParameters dataParams = (DataParameters)dataParameters;
+
+            if (procName == null || null == dataParameters)
+            {
+                return -1;
+            }
+
+            SqlCommand command = commandTable[procName] as SqlCommand;
+            if (null == command)
+            {
+                return -1;
+            }
+            if (dataParams.idp != command.Parameters)
+            {
+                return -1;
+            }
+
+
+            adapter.SelectCommand = command;
+            try
+            {
+                adapter.Fill(dataTable);
+            }
+            catch
+            {
+                return -1;
+            }
+            return 0;
+        }
+
+
+        public String GetStringField(DataRow row, String key)
+        {
+            if (null == row[key])
+            {
+                Monitor.Trace(TraceLevel.Warning, this, "string key {0} is null", key);
+                return string.Empty;
+            }
+            return ((string)row[key]);
+        }
+
+        public int GetIntField(DataRow row, String key)
+        {
+            if (null == row[key])
+            {
+                Monitor.Trace(TraceLevel.Warning, this, "int key {0} is null", key);
+            }
+            return (int)(row[key]);
+        }
+
+        public bool GetBoolField(DataRow row, String key)
+        {
+            if (null == row[key])
+            {
+                Monitor.Trace(TraceLevel.Warning, this, "bool key {0} is null", key);
+            }
+            return (bool)(row[key]);
+        }
+    }
+}

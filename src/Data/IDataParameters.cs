@@ -1,0 +1,7 @@
+namespace Quavazo.Data
+{
+	public interface IDataParameters 
+	{
+		object this[string name]{get;set;}
+	}
+}
