@@ -1,5 +1,3 @@
-using Quavazo.Catalog;
-using Quavazo.BuildingManagement;
 
 namespace Quavazo.Advertising
 {

@@ -1,5 +1,3 @@
-using Quavazo.Catalog;
-using Quavazo.BuildingManagement;
 using Quavazo.EntityModel.NewsModel;
 using System.Data;
 

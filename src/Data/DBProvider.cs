@@ -3,7 +3,7 @@ using System.Configuration;
 using System.Collections;
 using System.Data;
 using System.Data.OleDb;
-using System.Data.SqlClient;
+using MySqlConnector;
 using System.Diagnostics;
 using Quavazo.MonitorServices;
 
@@ -11,20 +11,20 @@ namespace Quavazo.Data
 {
     public class DBProvider:IDataProvider
     {
-        SqlConnection conn = null;
-        SqlDataAdapter adapter = null;
+        MySqlConnection conn = null;
+        MySqlDataAdapter adapter = null;
         Hashtable commandTable = null;
 
 		public DBProvider()
 		{
-			conn = new SqlConnection();
+			conn = new MySqlConnection();
             conn.ConnectionString = ConfigurationSettings.AppSettings["ConnectionString"];
             Initialize();
 		}
 
         public DBProvider(String connectionString)
         {
-            conn = new SqlConnection();
+            conn = new MySqlConnection();
             conn.ConnectionString = connectionString;
             Initialize();
         }
@@ -36,7 +36,7 @@ namespace Quavazo.Data
             }
             else
             {
-                adapter = new SqlDataAdapter();
+                adapter = new MySqlDataAdapter();
                 commandTable = new Hashtable();
             }
          
@@ -55,18 +55,18 @@ namespace Quavazo.Data
             GC.Collect();
         }
 
-        private SqlCommand CreateCommand(String procedureName)
+        private MySqlCommand CreateCommand(String procedureName)
         {
-            SqlCommand command = null;
+            MySqlCommand command = null;
             if (!commandTable.ContainsKey(procedureName))
             {
-                command = new SqlCommand(procedureName, conn);
+                command = new MySqlCommand(procedureName, conn);
                 commandTable.Add(procedureName, command);
                 command.CommandType = CommandType.StoredProcedure;
                 try
                 {
                     conn.Open();
-                    SqlCommandBuilder.DeriveParameters(command);
+                    MySqlCommandBuilder.DeriveParameters(command);
                     conn.Close();
                 }
                 catch (Exception e)
@@ -78,11 +78,11 @@ namespace Quavazo.Data
             }
             else
             {
-                return (commandTable[procedureName] as SqlCommand);
+                return (commandTable[procedureName] as MySqlCommand);
             }
         }
 
-        public SqlConnection Connection
+        public MySqlConnection Connection
         {
             get
             {
@@ -94,7 +94,7 @@ namespace Quavazo.Data
             }
         }
 
-        public SqlDataAdapter DataAdapter {
+        public MySqlDataAdapter DataAdapter {
             get
             {
                 return adapter;
@@ -107,7 +107,7 @@ namespace Quavazo.Data
 
         public IDataParameters PrepareCommandParamaters(String commandName)
         {
-            SqlCommand command = CreateCommand(commandName);
+            MySqlCommand command = CreateCommand(commandName);
             return new DataParameters(command.Parameters);
         }
 
@@ -151,7 +151,7 @@ namespace Quavazo.Data
                 return -1;
             }
 
-            SqlCommand command = commandTable[procName] as SqlCommand;
+            MySqlCommand command = commandTable[procName] as MySqlCommand;
             if (dataParams.idp != command.Parameters)
             {
                 return -1;
@@ -184,7 +184,7 @@ namespace Quavazo.Data
                 return -1;
             }
 
-            SqlCommand command = commandTable[procName] as SqlCommand;
+            MySqlCommand command = commandTable[procName] as MySqlCommand;
             if (null == command)
             {
                 return -1;

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Data;
 using Quavazo.Data;
-using Quavazo.Data.SQLServer;
 
 using Quavazo.MonitorServices;
-using Quavazo.Data.CategoryTree;
-using Quavazo.Data.RegionTree;
+using static Quavazo.Data.CategoryTree;
+using static Quavazo.Data.RegionTree;
 using System.Collections;
 
 namespace Quavazo.Item
@@ -17,7 +16,7 @@ namespace Quavazo.Item
     /// all item are selected from database and cached in this class, query item in the memory
     /// is more efficiency than query database.
     /// </summary>
-    public class ItemAdapter:IDataAdapter
+    public class ItemAdapter:Quavazo.Data.IDataAdapter
     {
         /// <summary>
         /// A struct composed of CategoryID and RegionID.

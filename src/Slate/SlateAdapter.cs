@@ -10,7 +10,7 @@ using Quavazo.ORM;
 
 namespace Quavazo.Slate
 {
-    public class SlateAdapter : IDataAdapter
+    public class SlateAdapter : Quavazo.Data.IDataAdapter
     {
         private IDataProvider idp;
         private UserAdapter ua;

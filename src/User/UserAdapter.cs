@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Quavazo.Database;
 using Quavazo.MonitorServices;
 using Quavazo.Data;
 using System.Collections;
-using Quavazo.Common;
 using System.Data;
 using System.Diagnostics;
 
