@@ -28,6 +28,7 @@ namespace Quavazo.Data
 			lock(this)
 			{
 				Array.Clear(this.list,0,this.list.Length);
+				Array.Clear(this.charLists,0,this.charLists.Length);
 				this.count=0;
 			}
 		}
@@ -241,7 +242,7 @@ namespace Quavazo.Data
 					node.isActive=true;
 					result&=activeNodeToDataProvider(node,userID);
 					node=node.parent;
-				}while(node.parent!=null  &&  !node.parent.IsActive);
+				}while(node!=null  &&  !node.isActive);
 			}
 			return result;
 		}

@@ -16,11 +16,22 @@ namespace Quavazo.Favo
         }
 
         /// <summary>
-        /// Always returns an empty string, whatever rid and cid are.
+        /// Renders one favourite as a link to the current page for that region and category, its
+        /// text the names of both nodes. An unknown node gives an empty string.
         /// </summary>
         public string Render(int rid, int cid)
         {
-            return "";
+            this.rid = rid;
+            this.cid = cid;
+            RegionTree.RegionNode region = Core.RegionTree[rid];
+            CategoryTree.CategoryNode category = Core.CategoryTree[cid];
+            if (region == null || category == null)
+            {
+                Monitor.Trace(System.Diagnostics.TraceLevel.Warning, this, "Favo of unknown region {0} or category {1}", rid, cid);
+                return "";
+            }
+            return string.Format("<a href=\"?rid={0}&cid={1}\">{2} {3}</a>", rid, cid,
+                HttpUtility.HtmlEncode(region.Name), HttpUtility.HtmlEncode(category.Name));
         }
     }
 }

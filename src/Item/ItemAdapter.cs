@@ -87,7 +87,7 @@ namespace Quavazo.Item
                     item.Item_Name = (string)para["@P_Item_Name"];
                     item.Item_Des = (string)para["@P_Item_Des"];
                     item.Item_Image = (string)para["@P_Item_Image"];
-                    item.Item_Hit_Number = (int)para["@P_Item_Number"];
+                    item.Item_Hit_Number = (int)para["@P_Item_Hit_Number"];
                     item.Item_Price = (decimal)para["@P_Item_Price"];
                     item.Item_Number = (int)para["@P_Item_Number"];
                     item.Item_User_ID = (int)para["@P_Item_User_ID"];

@@ -152,7 +152,7 @@ namespace Quavazo.MonitorServices
                 if (_current_day != DateTime.Now.Day)
                 {
                     // Only the day of month is compared. When it changes the writers reopen, and
-                    // because the file name carries the short date, each day gets a new file.
+                    // because the file name carries the date as yyyyMMdd, each day gets a new file.
                     ResetWriter();
                     _current_day = DateTime.Now.Day;
                 }
@@ -162,7 +162,7 @@ namespace Quavazo.MonitorServices
                 {
                     if (wf_tw == null)
                     {
-                        sw = (new StreamWriter(_wf_path + "." + DateTime.Now.ToShortDateString(), true, Encoding.Default));
+                        sw = (new StreamWriter(_wf_path + "." + DateTime.Now.ToString("yyyyMMdd"), true, Encoding.Default));
                         sw.AutoFlush = true;
                         wf_tw = TextWriter.Synchronized(sw);
                     }
@@ -172,7 +172,7 @@ namespace Quavazo.MonitorServices
                 {
                     if (log_tw == null)
                     {
-                        sw = (new StreamWriter(_log_path + "." + DateTime.Now.ToShortDateString(), true, Encoding.Default));
+                        sw = (new StreamWriter(_log_path + "." + DateTime.Now.ToString("yyyyMMdd"), true, Encoding.Default));
                         sw.AutoFlush = true;
                         log_tw = TextWriter.Synchronized(sw);
                         _current_day = DateTime.Now.Day;

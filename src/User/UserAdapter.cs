@@ -137,6 +137,7 @@ namespace Quavazo.User
             userData.Clear();
 
             IDataParameters paras = idp.PrepareCommandParamaters("P_Get_UserbyName");
+            paras["@P_User_Name"] = username;
 
             idp.ExecuteCommand("P_Get_UserbyName", paras, userData);
             if ((bool)(paras["@P_Result"]) == false)
@@ -282,7 +283,7 @@ namespace Quavazo.User
         #region CheckUserName
         public bool CheckUserName(string name, string email, string msn)
         {
-            if (nameTable.ContainsKey(name) ||
+            if (nameTable.ContainsKey(name.ToLower()) ||
                 emailTable.ContainsKey(email) ||
                 msnTable.ContainsKey(msn))
             {
@@ -483,8 +484,8 @@ namespace Quavazo.User
         {
             get
             {
-                if (nameTable.ContainsKey(userName))
-                    return (User)nameTable[userName];
+                if (nameTable.ContainsKey(userName.ToLower()))
+                    return (User)nameTable[userName.ToLower()];
                 return null;
             }
         }
