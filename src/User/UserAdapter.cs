@@ -100,6 +100,7 @@ namespace Quavazo.User
                     user.User_Map_X = idp.GetIntField(row, "User_Map_X");
                     user.User_Map_Y = idp.GetIntField(row, "User_Map_Y");
                     user.User_Map_Scale = idp.GetIntField(row, "User_Map_Scale");
+                    user.User_Status_Flags = idp.GetIntField(row, "User_Status_Flags");
                     
                     if (!AppendUser(user))
                     {
