@@ -498,6 +498,7 @@ namespace Quavazo.Item
                         else
                         {
                             item.Item_Number = (int)row["Item_Number"];
+                            item.Item_Hit_Number = (int)row["Item_Hit_Number"];
                             item.Item_Creation_DateTime = (DateTime)row["Item_Creation_DateTime"];
                             item.Item_Dispose_DateTime = (DateTime)row["Item_Dispose_DateTime"];
                             item.Item_Des = (string)row["Item_Des"];

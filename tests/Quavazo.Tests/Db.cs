@@ -1,14 +1,31 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
+using System.Linq;
 using MySqlConnector;
 using Quavazo;
 using Quavazo.Data;
 using Quavazo.Item;
 using Quavazo.User;
 using Xunit;
+using Xunit.Abstractions;
 
 // Core is static and the tests share one database: they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("WebLast", "Quavazo.Tests")]
+
+/// <summary>
+/// Once Mono's System.Web starts (an HttpContext, HttpUtility), it swaps the configuration system
+/// and the appSettings of the test config are gone: the collections named "System.Web ..." run
+/// last, in the order of their names.
+/// </summary>
+public class WebLast : ITestCollectionOrderer
+{
+    public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections)
+    {
+        return collections.OrderBy(c => c.DisplayName.StartsWith("System.Web")).ThenBy(c => c.DisplayName);
+    }
+}
 
 /// <summary>
 /// The test database: raw SQL for setting up rows that no procedure writes, and unique names so
