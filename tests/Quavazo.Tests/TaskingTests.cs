@@ -12,13 +12,18 @@ public class TaskingTests
     readonly Task failing = new Task();
     readonly Task slow = new Task();
     readonly TaskProcessor processor;
+    volatile bool slowStarted;
 
     public TaskingTests()
     {
         processor = TaskProcessor.CreateFromHandler(queue, delegate (Task task)
         {
             if (task == failing) throw new InvalidOperationException("broken");
-            if (task == slow) Thread.Sleep(300);
+            if (task == slow)
+            {
+                slowStarted = true;
+                Thread.Sleep(300);
+            }
             lock (done) done.Add(task);
         });
     }
@@ -69,7 +74,7 @@ public class TaskingTests
     {
         processor.StartProcessingThread(1);
         queue.Enqueue(slow);
-        Thread.Sleep(100);
+        WaitFor(() => slowStarted);
         processor.Stop();
         Assert.False(processor.CanRun);
         WaitFor(() => processor.CanRun);
