@@ -340,7 +340,7 @@ namespace Quavazo.Data
 							if(srcNode.isActive)
 								return InsertNodeResult.ExistNode;
 							// Reactivation reuses the stored id. The new object takes over the old
-							// node's children and its list slot.
+							// node's children, its list slot and its places in the search lists.
 							node.id=srcNode.id;
 							if(activeNodeToDataProvider(node,userID))
 							{
@@ -353,6 +353,12 @@ namespace Quavazo.Data
 								srcNode.nodes.Clear();
 								parent.nodes[node.name]=node;
 								this.list[node.id]=node;
+								foreach(char ch in node.namelower)
+								{
+									int i=this.charLists[ch].IndexOf(srcNode);
+									if(i>=0)
+										this.charLists[ch][i]=node;
+								}
 								return InsertNodeResult.Updated;
 							}
 							else

@@ -643,6 +643,7 @@ namespace Quavazo.Item
         {
             IDataParameters para = idp.PrepareCommandParamaters("P_Get_User_Items");
             para["@P_User_ID"] = uid;
+            para["@P_Item_Num"] = DBNull.Value;
             DataTable d = new DataTable();
             this.idp.ExecuteCommand("P_Get_User_Items", para, d);
             // Returns null on failure. Zero rows give an empty table.

@@ -57,6 +57,8 @@ namespace Quavazo.User
                 int user_ID = 0;
                 #region get user
                 nameTable.Clear();
+                emailTable.Clear();
+                msnTable.Clear();
                 
                 DataTable userData = new DataTable();
                 IDataParameters paras = idp.PrepareCommandParamaters("P_Get_Users");
@@ -265,6 +267,8 @@ namespace Quavazo.User
                     return RegisterResult.DBFailed;
                 }
                 user.User_ID = (int)paras["@P_User_ID"];
+                user.User_Status = true;
+                user.User_Creation_DateTime = DateTime.Now;
                 if (AppendUser(user))
                 {
                     Monitor.Trace(TraceLevel.Warning, this, "Add User in Memory Success {0}:{1}", user.User_ID, user.User_Name);
@@ -403,7 +407,7 @@ namespace Quavazo.User
 
         public string GetUserName(int User_ID)
         {
-            if (User_ID>0 && User_ID<suserArray.Length)
+            if (User_ID>0 && User_ID<suserArray.Length && suserArray[User_ID]!=null)
             {
                 return suserArray[User_ID].User_Name;
             }

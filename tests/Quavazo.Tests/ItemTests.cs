@@ -111,6 +111,7 @@ public class ItemTests
         Item[] newest = Core.ItemAdapter.GetUserItemArray(site.Owner.User_ID, 1);
         Assert.Equal(b.Item_ID, newest.Single().Item_ID);
         Assert.Equal(b.Item_Name, newest.Single().Item_Name);
+        Assert.Equal(2, Core.ItemAdapter.GetUserItems(site.Owner.User_ID).Rows.Count);
     }
 
     [Fact]

@@ -72,6 +72,7 @@ public class TreeTests
         Assert.Equal(a.ID, again.ID);
         Assert.Same(again, tree[a.ID]);
         Assert.Same(b, again[b.Name]);
+        Assert.Same(again, tree.SearchNodes(a.Name).Single());
         Assert.True(Reloaded()[a.ID].IsActive);
     }
 

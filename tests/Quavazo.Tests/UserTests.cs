@@ -30,6 +30,9 @@ public class UserTests
         Assert.Equal("contract 28", ua.ContractTable[28]);
         Assert.True(ua[1].IsRobot);
         Assert.False(ua[user.User_ID].IsRobot);
+        Assert.Null(ua.GetUserName(2));
+        Assert.True(ua.Initialize());
+        Assert.Equal(user.User_ID, ua.GetUserByMsn(user.User_Msn).User_ID);
     }
 
     [Fact]
@@ -102,6 +105,7 @@ public class UserTests
         user.User_Other = "www.site.test";
         user.User_Msn_Active = true;
         Assert.True(ua.UpdateUser(user));
+        Assert.Equal(user.User_ID, ua.AuthenticateUser(user.User_Email, "secret", "10.0.0.3"));
         user.User_Status = false;
         Assert.True(ua.UpdateUserStatus(user));
 
