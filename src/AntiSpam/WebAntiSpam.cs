@@ -110,15 +110,16 @@ namespace Quavazo.AntiSpam
                 }
                 else
                 {
-                    if (DateTime.Now.Minute != _lastTime.Minute)
-                    {
-                        _lastTime = DateTime.Now;
-                        node.MiniteCounter = 0;
-                    }
                     if (DateTime.Now.Hour != _lastTime.Hour)
                     {
                         _lastTime = DateTime.Now;
                         node.HourCounter = 0;
+                        node.MiniteCounter = 0;
+                    }
+                    if (DateTime.Now.Minute != _lastTime.Minute)
+                    {
+                        _lastTime = DateTime.Now;
+                        node.MiniteCounter = 0;
                     }
                 }
                 // Blocked requests are not counted, so the address passes again as soon as its

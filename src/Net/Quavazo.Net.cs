@@ -48,7 +48,7 @@ namespace Quavazo.Net
 
 		const string pattern_FilterLabels0	= @"(?<1>\n|\r)";
 		const string pattern_FilterLabels1	= @"(\s+|(\<\s*/?\s*(?![bB][rR])(('.*?')|("".*?"")|[^\>])+>))+";
-		const string pattern_FilterLabels2	= @"\s+";
+		const string pattern_FilterLabels2	= @"[^\S\n]+";
 		const string pattern_FilterLabels3	= @"\<\s*/?\s*(([bB][rR])|[pP])\s*(/\s*)?>";
 		static Regex FilteLabels_Regx0	= new Regex(pattern_FilterLabels0, RegexOptions.Compiled);
 		static Regex FilteLabels_Regx1	= new Regex(pattern_FilterLabels1, RegexOptions.Compiled);
@@ -260,7 +260,7 @@ namespace Quavazo.Net
 			str = FilteLabels_Regx2.Replace(str, " ");
 			str = FilteLabels_Regx3.Replace(str, "\n");
 			str = ReplaceSymbols(str);
-			// Entities such as &nbsp; decode to new spaces, so whitespace is collapsed again.
+			// Entities such as &nbsp; decode to new spaces, so whitespace other than the line breaks made for tags is collapsed again.
 			str = FilteLabels_Regx2.Replace(str, " ");
 			return str;
 		}

@@ -66,7 +66,7 @@ public class NetTests
     public void FilteLabelsLeavesThePlainText()
     {
         Assert.Equal("A<&lt;\" '", WebUtilities.ReplaceSymbols("&#65;&lt;&amp;lt;&quot;&nbsp;&apos;"));
-        Assert.Equal(" Hello world next < line ", WebUtilities.FilteLabels("<p class=\"x>y\">Hello\r\n<b>world</b><br/>next &lt; line</p>"));
+        Assert.Equal(" Hello world \nnext < line ", WebUtilities.FilteLabels("<p class=\"x>y\">Hello\r\n<b>world</b><br/>next &lt; line</p>"));
     }
 
     [Fact]

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Web;
 using System.Web.Hosting;
 using Quavazo.AntiSpam;
@@ -44,6 +46,13 @@ public class WebAntiSpamTests
     {
         WebAntiSpam spam = new WebAntiSpam(100, 2);
         Assert.Equal(new[] { false, false, false, false, true }, Clicks(spam, "10.1.1.1", 5));
+        DateTime now = DateTime.Now;
+        if (now.Hour == 0)
+            return;
+        // The last click moves to another minute of the hour before.
+        DateTime earlier = now.Date.AddHours(now.Hour - 1).AddMinutes((now.Minute + 30) % 60);
+        typeof(WebAntiSpam).GetField("_lastTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(spam, earlier);
+        Assert.False(spam.ClickSpam(From("10.1.1.1")));
     }
 
     [Fact]
