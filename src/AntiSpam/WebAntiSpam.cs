@@ -67,12 +67,18 @@ namespace Quavazo.AntiSpam
         {
             StreamReader sr = new StreamReader(filename, System.Text.Encoding.Default);
             string ip;
-            while ((ip = sr.ReadLine()) != null)
+            try
             {
-                _whitename.Add(ip.Trim(), null);
-                Monitor.Trace(System.Diagnostics.TraceLevel.Info, this, "innocent {0} added.", ip);
+                while ((ip = sr.ReadLine()) != null)
+                {
+                    _whitename.Add(ip.Trim(), null);
+                    Monitor.Trace(System.Diagnostics.TraceLevel.Info, this, "innocent {0} added.", ip);
+                }
             }
-            sr.Close();
+            finally
+            {
+                sr.Close();
+            }
 
             return _whitename.Count;
         }
@@ -101,25 +107,24 @@ namespace Quavazo.AntiSpam
             else if (_table.ContainsKey(reqeust.ServerVariables["REMOTE_ADDR"]))
             {
                 node = (AntiNode)_table[reqeust.ServerVariables["REMOTE_ADDR"]];
-                // A change of date since _lastTime clears both counters of this address.
+                // _lastTime is shared by all addresses, so a change of date, hour or minute since
+                // then clears those counters of every address.
                 if (DateTime.Now.Date != _lastTime.Date)
                 {
                     _lastTime = DateTime.Now;
-                    node.MiniteCounter = 0;
-                    node.HourCounter = 0;
+                    foreach (AntiNode n in _table.Values) { n.MiniteCounter = 0; n.HourCounter = 0; }
                 }
                 else
                 {
                     if (DateTime.Now.Hour != _lastTime.Hour)
                     {
                         _lastTime = DateTime.Now;
-                        node.HourCounter = 0;
-                        node.MiniteCounter = 0;
+                        foreach (AntiNode n in _table.Values) { n.HourCounter = 0; n.MiniteCounter = 0; }
                     }
                     if (DateTime.Now.Minute != _lastTime.Minute)
                     {
                         _lastTime = DateTime.Now;
-                        node.MiniteCounter = 0;
+                        foreach (AntiNode n in _table.Values) n.MiniteCounter = 0;
                     }
                 }
                 // Blocked requests are not counted, so the address passes again as soon as its

@@ -31,6 +31,7 @@ namespace Quavazo.CharMutant
             StreamReader sr = new StreamReader(file, Encoding.Default);
             PinYinMap pym = new PinYinMap();
             string s = sr.ReadToEnd();
+            sr.Close();
             foreach (string line in s.Split('\n'))
             {
                 string l = line.Trim();

@@ -50,8 +50,12 @@ namespace Quavazo.MonitorServices
 
         public static void ResetWriter()
         {
-            if (log_tw != null) { log_tw.Close(); log_tw = null; }
-            if (wf_tw != null) { wf_tw.Close(); wf_tw = null; }
+            // Takes Trace1's lock, so a writer is never closed under a thread that is writing.
+            lock (typeof(Monitor))
+            {
+                if (log_tw != null) { log_tw.Close(); log_tw = null; }
+                if (wf_tw != null) { wf_tw.Close(); wf_tw = null; }
+            }
         }
 
 
@@ -130,8 +134,15 @@ namespace Quavazo.MonitorServices
         /// <param name="msgformat">The MSG.</param>
         public static void Trace1(TraceLevel msgLevel, string userName, string msgformat, params object[] arrData)
         {
-            // Always sent to System.Diagnostics.Trace, before any level check.
-            System.Diagnostics.Trace.WriteLine(string.Format(msgformat, arrData), userName);
+            // Always sent to System.Diagnostics.Trace, before any level check. A null format or one
+            // that does not match its arguments is skipped here and handled below.
+            try
+            {
+                System.Diagnostics.Trace.WriteLine(string.Format(msgformat, arrData), userName);
+            }
+            catch
+            {
+            }
             // Locking the type makes writes and writer reopening one thread at a time.
             lock (typeof(Monitor))
             {

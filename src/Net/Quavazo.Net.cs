@@ -56,13 +56,14 @@ namespace Quavazo.Net
 		static Regex FilteLabels_Regx3	= new Regex(pattern_FilterLabels3, RegexOptions.Compiled);
 
 		/// <summary>
-		/// The non-digit on either side keeps a number from being cut out of a longer digit run; it
-		/// is consumed by the match, so only group 1 is returned. Mobile numbers are 13 plus 9
+		/// The non-digit on either side keeps a number from being cut out of a longer digit run; the
+		/// one before is consumed by the match, so only group 1 is returned, and the one after is
+		/// only looked at, so one separator can stand between two numbers. Mobile numbers are 13 plus 9
 		/// digits; landlines are 7 or 8 digits with an optional 0-prefixed area code and an ASCII
 		/// or full-width hyphen.
 		/// </summary>
-		readonly static Regex PhoneNumber_Regex			= new Regex(@"(\D|^)(?<1>(13\d{9})|((0\d{2,3}\s*(-|－)\s*)?\d{7,8}))(\D|$)", RegexOptions.Compiled);
-		readonly static Regex MobilePhoneNumber_Regex	= new Regex(@"(\D|^)(?<1>(13\d{9}))(\D|$)", RegexOptions.Compiled);
+		readonly static Regex PhoneNumber_Regex			= new Regex(@"(\D|^)(?<1>(13\d{9})|((0\d{2,3}\s*(-|－)\s*)?\d{7,8}))(?=\D|$)", RegexOptions.Compiled);
+		readonly static Regex MobilePhoneNumber_Regex	= new Regex(@"(\D|^)(?<1>(13\d{9}))(?=\D|$)", RegexOptions.Compiled);
 		readonly static Regex Email_Regex				= new Regex(@"(?<1>[a-zA-Z_0-9]([a-zA-Z_0-9-]|\.)*@[a-zA-Z_0-9-]+((\.[a-zA-Z_0-9-]+)*(\.(com|net|org)(\.(cn|hk|fr))?)|(\.[a-zA-Z_0-9-]+)+))", RegexOptions.Compiled);
 
 		#endregion
@@ -94,13 +95,16 @@ namespace Quavazo.Net
 		public static string GetHtml(string httpURL)
 		{
 			WebRequest req = WebRequest.Create(httpURL);
-			Stream myStream = req.GetResponse().GetResponseStream();
-			// Decoded with the machine's default ANSI code page, whatever charset the server
-			// declares. Request errors propagate to the caller.
-			StreamReader sr = new StreamReader(myStream, Encoding.Default);
-			string content = sr.ReadToEnd();
-			sr.Close();
-			return content;
+			using (WebResponse response = req.GetResponse())
+			{
+				Stream myStream = response.GetResponseStream();
+				// Decoded with the machine's default ANSI code page, whatever charset the server
+				// declares. Request errors propagate to the caller.
+				StreamReader sr = new StreamReader(myStream, Encoding.Default);
+				string content = sr.ReadToEnd();
+				sr.Close();
+				return content;
+			}
 		}
 
 		/// <summary> 提取出一个html中的所有href </summary>
@@ -187,7 +191,7 @@ namespace Quavazo.Net
 				{
 					// A failing href is logged and skipped; the rest are still processed.
 					Quavazo.MonitorServices.Monitor.Trace(
-						System.Diagnostics.TraceLevel.Warning, typeof(WebUtilities),
+						System.Diagnostics.TraceLevel.Warning, typeof(WebUtilities).ToString(),
 						"Can't get Http : {1}\nException: {0}", e.Message, href );
 				}
 			}

@@ -27,9 +27,10 @@ namespace Quavazo.Service
         {
             try
             {
-                Bitmap bm = new Bitmap(Image.FromFile(srcFile));
-                Bitmap newbm = StretchBitmap(bm, width, height);
-                newbm.Save(destFile, ImageFormat.Jpeg);
+                using (Image image = Image.FromFile(srcFile))
+                using (Bitmap bm = new Bitmap(image))
+                using (Bitmap newbm = StretchBitmap(bm, width, height))
+                    newbm.Save(destFile, ImageFormat.Jpeg);
             }
             catch
             {

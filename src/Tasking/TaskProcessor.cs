@@ -83,15 +83,19 @@ namespace Quavazo.Tasking
 
         public void Abort() 
         {
+            ArrayList running;
             lock (threads)
             {
 
                 ((ManualResetEvent)qevents[0]).Set();
                 canrun = false;
-                foreach (Thread th in threads.Keys)
-                {
-                    th.Abort();
-                }
+                running = new ArrayList(threads.Keys);
+            }
+            // Aborted outside the lock: a worker in its finally block needs it before the abort
+            // can take effect.
+            foreach (Thread th in running)
+            {
+                th.Abort();
             }
 
         }

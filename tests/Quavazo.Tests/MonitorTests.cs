@@ -39,9 +39,12 @@ public class MonitorTests
             Monitor.Trace1(TraceLevel.Info, "user", "info {0}", 1);
             Monitor.Trace1(TraceLevel.Warning, "user", "warn {0}", 2);
             Monitor.Trace1(TraceLevel.Off, "user", "off");
+            Monitor.Trace1(TraceLevel.Info, "user", null);
+            Monitor.Trace1(TraceLevel.Info, "user", "bad {1}", 1);
             Monitor.ResetWriter();
             Assert.Contains("[user] : info 1", File.ReadAllText(log));
             Assert.DoesNotContain("warn", File.ReadAllText(log));
+            Assert.DoesNotContain("bad", File.ReadAllText(log));
             Assert.Contains("[user] : warn 2", File.ReadAllText(wf));
         }
         finally

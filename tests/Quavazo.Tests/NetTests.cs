@@ -76,5 +76,7 @@ public class NetTests
         Assert.Equal(new[] { "010-12345678", "13912345678" }, WebUtilities.GetPhoneNumbers(text));
         Assert.Equal(new[] { "13912345678" }, WebUtilities.GetMobilePhoneNumbers(text));
         Assert.Equal(new[] { "a.b@site.com.cn", "c@d.org" }, WebUtilities.GetEmail(text));
+        Assert.Equal(new[] { "13912345678", "13812345678", "12345678" }, WebUtilities.GetPhoneNumbers("13912345678,13812345678 12345678"));
+        Assert.Equal(new[] { "13912345678", "13812345678" }, WebUtilities.GetMobilePhoneNumbers("13912345678 13812345678"));
     }
 }

@@ -39,6 +39,10 @@ public class WebAntiSpamTests
         WebAntiSpam spam = new WebAntiSpam(2, 100);
         Assert.Equal(new[] { false, false, false, false, true, true }, Clicks(spam, "10.1.1.1", 6));
         Assert.False(spam.ClickSpam(From("10.1.1.2")));
+        // Another address is the first to click in a new minute; the flagged one passes again.
+        typeof(WebAntiSpam).GetField("_lastTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(spam, DateTime.Now.AddMinutes(-1));
+        Assert.False(spam.ClickSpam(From("10.1.1.2")));
+        Assert.False(spam.ClickSpam(From("10.1.1.1")));
     }
 
     [Fact]
