@@ -128,6 +128,7 @@ namespace Quavazo.Data
             param["@P_Category_User_ID"] = userID;
             // The flag is stored as given; ID, creation time and user are taken from the database.
             param["@P_Category_Flag"] = n.flag;
+            param["@P_Result"] = false;
             try
             {
                 dataProvider.ExecuteCommand("P_Add_Category", param);
@@ -156,6 +157,7 @@ namespace Quavazo.Data
             IDataParameters param = dataProvider.PrepareCommandParamaters("P_Active_Category");
             param["@P_Category_ID"] = n.id;
             param["@P_Category_User_ID"] = userID;
+            param["@P_Result"] = false;
             try
             {
                 dataProvider.ExecuteCommand("P_Active_Category", param);
@@ -185,6 +187,7 @@ namespace Quavazo.Data
             CategoryNode n = (CategoryNode)node;
             IDataParameters param = dataProvider.PrepareCommandParamaters("P_InActive_Category");
             param["@P_Category_ID"] = n.id;
+            param["@P_Result"] = false;
             try
             {
                 dataProvider.ExecuteCommand("P_InActive_Category", param);
@@ -211,6 +214,7 @@ namespace Quavazo.Data
             // The empty time is written together with the type, so callers should set EmptyTime
             // before this call.
             param["@P_Category_Empty_DateTime"] = n.EmptyTime;
+            param["@P_Result"] = false;
             try
             {
                 dataProvider.ExecuteCommand("P_Update_Category_Type", param);

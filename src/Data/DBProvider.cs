@@ -72,6 +72,9 @@ namespace Quavazo.Data
                 catch (Exception e)
                 {
                     Console.Write(e.Message);
+                    // The next call builds the command anew on a closed connection.
+                    conn.Close();
+                    commandTable.Remove(procedureName);
                     return null;
                 }
                 return command;
@@ -108,7 +111,8 @@ namespace Quavazo.Data
         public IDataParameters PrepareCommandParamaters(String commandName)
         {
             MySqlCommand command = CreateCommand(commandName);
-            return new DataParameters(command.Parameters);
+            // Null when the command can't be built; ExecuteCommand then returns -1.
+            return command == null ? null : new DataParameters(command.Parameters);
         }
 
 
@@ -165,6 +169,7 @@ namespace Quavazo.Data
             catch (Exception ex)
             {
                 Console.Write(ex.Message);
+                conn.Close();
                 return -1;
             }
             return count;
@@ -200,8 +205,9 @@ namespace Quavazo.Data
             {
                 adapter.Fill(dataTable);
             }
-            catch
+            catch (Exception ex)
             {
+                Console.Write(ex.Message);
                 return -1;
             }
             return 0;
@@ -210,7 +216,7 @@ namespace Quavazo.Data
 
         public String GetStringField(DataRow row, String key)
         {
-            if (null == row[key])
+            if (row.IsNull(key))
             {
                 Monitor.Trace(TraceLevel.Warning, this, "string key {0} is null", key);
                 return string.Empty;
@@ -220,18 +226,20 @@ namespace Quavazo.Data
 
         public int GetIntField(DataRow row, String key)
         {
-            if (null == row[key])
+            if (row.IsNull(key))
             {
                 Monitor.Trace(TraceLevel.Warning, this, "int key {0} is null", key);
+                return 0;
             }
             return (int)(row[key]);
         }
 
         public bool GetBoolField(DataRow row, String key)
         {
-            if (null == row[key])
+            if (row.IsNull(key))
             {
                 Monitor.Trace(TraceLevel.Warning, this, "bool key {0} is null", key);
+                return false;
             }
             return (bool)(row[key]);
         }

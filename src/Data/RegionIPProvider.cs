@@ -27,14 +27,20 @@ namespace Quavazo.Data
             string line;
             System.Collections.ArrayList list = new System.Collections.ArrayList();
             string[] splits;
-            while ((line = sr.ReadLine()) != null)
+            try
             {
-                splits = line.Split('\t');
-                list.Add(new RegionIP(RegionIP.GetIP(splits[0]),
-                                      RegionIP.GetIP(splits[1]),
-                                      int.Parse(splits[2])));
+                while ((line = sr.ReadLine()) != null)
+                {
+                    splits = line.Split('\t');
+                    list.Add(new RegionIP(RegionIP.GetIP(splits[0]),
+                                          RegionIP.GetIP(splits[1]),
+                                          int.Parse(splits[2])));
+                }
             }
-            sr.Close();
+            finally
+            {
+                sr.Close();
+            }
 
             return (RegionIP[])list.ToArray(typeof(RegionIP));
         }
@@ -92,9 +98,11 @@ namespace Quavazo.Data
         public RegionIP this[uint ip]
         {
             // Binary search for the last range whose StartIP is at or below ip. Returns null if ip
-            // lies before the first range or past the end of that range.
+            // lies before the first range or past the end of that range, or if no range is kept.
             get
             {
+                if (this.ips.Length == 0)
+                    return null;
                 //Baisection find
                 int from = 0;
                 int to = this.ips.Length - 1;

@@ -162,7 +162,9 @@ namespace Quavazo.Data
 			ps["@P_Region_User_ID"]=userID;
 			ps["@P_Region_Zipcode"]=rgnode.Zipcode;
 			ps["@P_Region_Flag"]=rgnode.flag;
-			// A thrown exception is only logged. Success is then read from the @P_Result output.
+			// A thrown exception is only logged. Success is then read from the @P_Result output,
+			// which stays false when the command fails.
+			ps["@P_Result"]=false;
 			try{dataProvider.ExecuteCommand("P_Add_Region",ps);}catch (Exception ex){Monitor.Trace(TraceLevel.Error,this,ex.StackTrace);};
 			if(!(bool)ps["@P_Result"])
 			{
@@ -185,6 +187,7 @@ namespace Quavazo.Data
 			ps["@P_Region_ID"]=rgnode.id;
 			ps["@P_Region_User_ID"]=userID;
 			ps["@P_Region_Zipcode"]=rgnode.Zipcode;
+			ps["@P_Result"]=false;
 			try{dataProvider.ExecuteCommand("P_Active_Region",ps);}catch (Exception ex){Monitor.Trace(TraceLevel.Error,this,ex.StackTrace);};
 			if(!(bool)ps["@P_Result"])
 			{
@@ -203,6 +206,7 @@ namespace Quavazo.Data
 			RegionNode rgnode=(RegionNode)node;
 			IDataParameters ps=dataProvider.PrepareCommandParamaters("P_InActive_Region");
 			ps["@P_Region_ID"]=rgnode.id;
+			ps["@P_Result"]=false;
 			try{dataProvider.ExecuteCommand("P_InActive_Region",ps);}catch (Exception ex){Monitor.Trace(TraceLevel.Error,this,ex.StackTrace);};
 			if(!(bool)ps["@P_Result"])
 			{
@@ -219,6 +223,7 @@ namespace Quavazo.Data
 			ps["@P_Region_ID"]=rgnode.id;
 			ps["@P_Region_Type"]=rgnode.nodeType;
 			ps["@P_Region_Empty_DateTime"]=rgnode.EmptyTime;
+			ps["@P_Result"]=false;
 			try{dataProvider.ExecuteCommand("P_Update_Region_Type",ps);}catch (Exception ex){Monitor.Trace(TraceLevel.Error,this,ex.StackTrace);};
 			if(!(bool)ps["@P_Result"])
 			{

@@ -54,14 +54,18 @@ namespace Quavazo.Data
 			if(name==null  ||  name.Length==0)
 				return null;
 			name=name.ToLower();
-			if(this.charLists[name[0]]==null)
-				return null;
 			ArrayList nodelist=new ArrayList();
-			foreach(Node node in this.charLists[name[0]])
+			// Clear and addput change the lists under this lock.
+			lock(this)
 			{
-				if(node.isActive  &&  node.namelower.IndexOf(name)>=0)
+				if(this.charLists[name[0]]==null)
+					return null;
+				foreach(Node node in this.charLists[name[0]])
 				{
-					nodelist.Add(node);
+					if(node.isActive  &&  node.namelower.IndexOf(name)>=0)
+					{
+						nodelist.Add(node);
+					}
 				}
 			}
 			if(nodelist.Count==0)
@@ -78,15 +82,18 @@ namespace Quavazo.Data
 			if(name==null  ||  name.Length==0)
 				return null;
 			name=name.ToLower();
-			if(this.charLists[name[0]]==null)
-				return null;
 			ArrayList nodelist=new ArrayList();
 			
-			foreach(Node node in this.charLists[name[0]])
+			lock(this)
 			{
-				if(node.isActive  &&  node.namelower.IndexOf(name)>=0)
+				if(this.charLists[name[0]]==null)
+					return null;
+				foreach(Node node in this.charLists[name[0]])
 				{
-					nodelist.Add(node);
+					if(node.isActive  &&  node.namelower.IndexOf(name)>=0)
+					{
+						nodelist.Add(node);
+					}
 				}
 			}
 			if(nodelist.Count==0)
@@ -349,6 +356,7 @@ namespace Quavazo.Data
 								foreach(DictionaryEntry item in srcNode.nodes)
 								{
 									node.nodes.Add(item.Key,item.Value);
+									((Node)item.Value).parent=node;
 								}
 								srcNode.nodes.Clear();
 								parent.nodes[node.name]=node;

@@ -72,8 +72,14 @@ public class TreeTests
         Assert.Equal(a.ID, again.ID);
         Assert.Same(again, tree[a.ID]);
         Assert.Same(b, again[b.Name]);
+        Assert.Same(again, b.Parent);
         Assert.Same(again, tree.SearchNodes(a.Name).Single());
         Assert.True(Reloaded()[a.ID].IsActive);
+
+        // A name too long for its column fails in the database, and the next insert still runs.
+        Assert.Equal(Tree.InsertNodeResult.Failed, tree.InsertNode(new CategoryNode(new string('n', 150)), tree[1], owner.User_ID));
+        CategoryNode c = Insert(a);
+        Assert.Equal(a.ID, Reloaded()[c.ID].Parent.ID);
     }
 
     [Fact]

@@ -1,4 +1,7 @@
+using System;
+using System.Configuration;
 using System.Data;
+using MySqlConnector;
 using Quavazo.Data;
 using Quavazo.Friend;
 using Quavazo.User;
@@ -33,6 +36,26 @@ public class UserTests
         Assert.Null(ua.GetUserName(2));
         Assert.True(ua.Initialize());
         Assert.Equal(user.User_ID, ua.GetUserByMsn(user.User_Msn).User_ID);
+    }
+
+    [Fact]
+    public void TheProviderRecoversFromAFailureAndReadsNullFields()
+    {
+        string good = ConfigurationManager.AppSettings["ConnectionString"];
+        DBProvider failing = new DBProvider(new MySqlConnectionStringBuilder(good) { Password = "wrong" }.ConnectionString);
+        Assert.Null(failing.PrepareCommandParamaters("P_Get_Users"));
+        failing.Connection.ConnectionString = good;
+        Assert.Null(failing.PrepareCommandParamaters("P_Missing"));
+        Assert.True(new UserAdapter(failing).Initialize());
+
+        DataTable table = new DataTable();
+        table.Columns.Add("s", typeof(string));
+        table.Columns.Add("i", typeof(int));
+        table.Columns.Add("b", typeof(bool));
+        DataRow row = table.Rows.Add(DBNull.Value, DBNull.Value, DBNull.Value);
+        Assert.Equal("", provider.GetStringField(row, "s"));
+        Assert.Equal(0, provider.GetIntField(row, "i"));
+        Assert.False(provider.GetBoolField(row, "b"));
     }
 
     [Fact]
