@@ -624,9 +624,11 @@ namespace Quavazo.Item
 
         public ICollection<Item> GetAllItems()
         {
-            // Returns the dictionary's live Values view, not a copy, read without the lock. It
-            // changes as items are posted or removed.
-            return this.items.Values;
+            // A copy taken under the lock, so items posted or removed later leave it unchanged.
+            lock (this)
+            {
+                return new List<Item>(this.items.Values);
+            }
         }
 
 

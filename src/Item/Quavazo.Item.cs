@@ -197,7 +197,10 @@ namespace Quavazo.Item
 								Core.ItemAdapter.UpdateItemHit(item);
 							}
 						}
-						catch{}
+						catch (Exception e)
+						{
+							Monitor.Trace(TraceLevel.Warning, this, "Update Hit fail on item {0} when {1}", item.Item_ID, e.Message);
+						}
 					}
 					Monitor.Trace(TraceLevel.Info, this, "Update Hit end...{0}", filename);
 				}

@@ -30,14 +30,13 @@ namespace Quavazo.Slate
 
         /// <summary>
         /// Fills only ID, opinion, text and creation time; the user and item IDs stay at 0. If the
-        /// procedure fails, the table call returns null and the loop throws instead of giving an
-        /// empty list.
+        /// procedure fails, the table call returns null and the list is empty.
         /// </summary>
         public List<Slate> GetSlateListOfItem(int item_ID)
         {
             List<Slate> list = new List<Slate>();
             Slate slate;
-            foreach (DataRow row in GetSlateTableOfItem(item_ID).Rows)
+            foreach (DataRow row in (GetSlateTableOfItem(item_ID) ?? new DataTable()).Rows)
             {
                 slate = new Slate();
                 slate.Slate_ID = (int)row["Slate_ID"];
@@ -59,7 +58,7 @@ namespace Quavazo.Slate
         {
             List<Slate> list = new List<Slate>();
             Slate slate;
-            foreach (DataRow row in GetSlateTableOfUser(item_ID, type).Rows)
+            foreach (DataRow row in (GetSlateTableOfUser(item_ID, type) ?? new DataTable()).Rows)
             {
                 slate = new Slate();
                 slate.Slate_ID = (int)row["Slate_ID"];
@@ -98,7 +97,7 @@ namespace Quavazo.Slate
         {
             List<Slate> list = new List<Slate>();
             Slate slate;
-            foreach (DataRow row in GetSlateTableOfUser_a(item_ID).Rows)
+            foreach (DataRow row in (GetSlateTableOfUser_a(item_ID) ?? new DataTable()).Rows)
             {
                 slate = new Slate();
                 slate.Slate_ID = (int)row["Slate_ID"];

@@ -342,7 +342,7 @@ namespace Quavazo.User
         {
             get
             {
-                string ip = user_IP;
+                string ip = user_IP ?? string.Empty;
                 int sub_str = 0;//记录第二个点的位置；
                 int count = 0;//统计“.”出现的次数。
                 for (int i = 1; i < ip.Length - 1; i++)
@@ -387,7 +387,7 @@ namespace Quavazo.User
             {
                 if (user_Other != null && user_Other.Length != 0)
                 {
-                    if (user_Other[0] == 'H' || user_Other[0] == 'h')
+                    if (user_Other.StartsWith("http", StringComparison.OrdinalIgnoreCase))
                     {
                         return user_Other;
                     }

@@ -238,7 +238,7 @@ namespace Quavazo.User
                 //检查用户名是否重复
                 if (nameTable.ContainsKey(user.User_Name.ToLower())) return RegisterResult.NameError;
                 if (emailTable.ContainsKey(user.User_Email)) return RegisterResult.EmailError;
-                if (msnTable.ContainsKey(user.User_Msn)) return RegisterResult.MsnError;
+                if (user.User_Msn != null && msnTable.ContainsKey(user.User_Msn)) return RegisterResult.MsnError;
                 //加入到DB中
                 IDataParameters paras = idp.PrepareCommandParamaters("P_Reg_User");
                 paras["@P_User_Name"] = user.User_Name.Trim();
@@ -288,15 +288,19 @@ namespace Quavazo.User
         #region CheckUserName
         public bool CheckUserName(string name, string email, string msn)
         {
-            if (nameTable.ContainsKey(name.ToLower()) ||
-                emailTable.ContainsKey(email) ||
-                msnTable.ContainsKey(msn))
+            // RegisterUser writes msnTable under this lock.
+            lock (this)
             {
-                return false;
-            }
-            else
-            {
-                return true;
+                if (nameTable.ContainsKey(name.ToLower()) ||
+                    emailTable.ContainsKey(email) ||
+                    (msn != null && msnTable.ContainsKey(msn)))
+                {
+                    return false;
+                }
+                else
+                {
+                    return true;
+                }
             }
         }
         #endregion CheckUserName
@@ -326,8 +330,11 @@ namespace Quavazo.User
         public User GetUserByMsn(string msn)
         {
             User user;
-            if (msnTable.TryGetValue(msn, out user))
-                return user;
+            lock (this)
+            {
+                if (msnTable.TryGetValue(msn, out user))
+                    return user;
+            }
             return null;
         }
         #endregion GetUserByMsn

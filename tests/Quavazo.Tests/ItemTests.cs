@@ -29,6 +29,11 @@ public class ItemTests
         Assert.Contains(item, Core.ItemAdapter.GetItems(1, 1));
         Assert.Same(item, Core.GetItem(item.Item_ID));
         Assert.Equal(0, Core.ItemAdapter.GetItemsCount(parent.ID, site.Region().ID));
+
+        System.Collections.Generic.ICollection<Item> all = Core.ItemAdapter.GetAllItems();
+        Item later = site.Post(category, region, 20, 5);
+        Assert.Contains(later, Core.ItemAdapter.GetAllItems());
+        Assert.DoesNotContain(later, all);
     }
 
     [Fact]

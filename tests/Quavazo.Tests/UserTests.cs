@@ -77,6 +77,10 @@ public class UserTests
         other.User_Email = Db.Name("e");
         other.User_Msn = user.User_Msn;
         Assert.Equal(UserAdapter.RegisterResult.MsnError, ua.RegisterUser(other));
+        other.User_Msn = null;
+        Assert.True(ua.CheckUserName(other.User_Name, other.User_Email, null));
+        Assert.Equal(UserAdapter.RegisterResult.Success, ua.RegisterUser(other));
+        Assert.Equal("", other.User_IP_Safe);
     }
 
     [Fact]
