@@ -39,15 +39,15 @@ namespace Quavazo.AntiSpam
 		}
 		/// <summary>
 		/// Plain culture-sensitive substring match, and the first banned word found rejects the
-		/// text. An empty banned word matches at index 0 and so blocks everything, and a null word
+		/// text. An empty banned word matches at index 0 and so blocks everything, and a null text
 		/// throws.
 		/// </summary>
-		public bool Check(string word)
+		public bool Check(string paragraph)
 		{
 			foreach(string s in sc)
-				if(word.IndexOf(s) != -1)
+				if(paragraph.IndexOf(s) != -1)
 				{
-					Monitor.Trace(System.Diagnostics.TraceLevel.Warning,this,"Danger word {0} meet in paragraph {1}",s,word);
+					Monitor.Trace(System.Diagnostics.TraceLevel.Warning,this,"Danger word {0} meet in paragraph {1}",s,paragraph);
 					return false;
 				}
 			return true;

@@ -118,21 +118,21 @@ namespace Quavazo.Data
 
         private class DataParameters : IDataParameters
         {
-            public IDataParameterCollection idp;
+            public IDataParameterCollection collection;
             public DataParameters(IDataParameterCollection dataParameterCollection)
             {
-                idp = dataParameterCollection;
+                collection = dataParameterCollection;
             }
 
             public object this[string name]
             {
                 get
                 {
-                    return (idp[name] as IDataParameter).Value; 
+                    return (collection[name] as IDataParameter).Value; 
                 }
                 set
                 {
-                    ((IDataParameter)idp[name]).Value = value;
+                    ((IDataParameter)collection[name]).Value = value;
                 }
             }
         }
@@ -156,7 +156,7 @@ namespace Quavazo.Data
             }
 
             MySqlCommand command = commandTable[procName] as MySqlCommand;
-            if (dataParams.idp != command.Parameters)
+            if (dataParams.collection != command.Parameters)
             {
                 return -1;
             }
@@ -194,7 +194,7 @@ namespace Quavazo.Data
             {
                 return -1;
             }
-            if (dataParams.idp != command.Parameters)
+            if (dataParams.collection != command.Parameters)
             {
                 return -1;
             }

@@ -50,15 +50,11 @@ namespace Quavazo.Slate
             return list;
         }
 
-        /// <summary>
-        /// The first argument is passed on as the user ID of P_Get_User_Slate_List, despite its
-        /// name.
-        /// </summary>
-        public List<Slate> GetSlateListOfUser(int item_ID, int type)
+        public List<Slate> GetSlateListOfUser(int uid, int type)
         {
             List<Slate> list = new List<Slate>();
             Slate slate;
-            foreach (DataRow row in (GetSlateTableOfUser(item_ID, type) ?? new DataTable()).Rows)
+            foreach (DataRow row in (GetSlateTableOfUser(uid, type) ?? new DataTable()).Rows)
             {
                 slate = new Slate();
                 slate.Slate_ID = (int)row["Slate_ID"];
@@ -93,11 +89,11 @@ namespace Quavazo.Slate
         /// <summary>
         /// Same mapping as GetSlateListOfUser, using P_Get_Slates, which takes no type filter.
         /// </summary>
-        public List<Slate> GetSlateListOfUser_a(int item_ID)
+        public List<Slate> GetSlateListOfUser_a(int uid)
         {
             List<Slate> list = new List<Slate>();
             Slate slate;
-            foreach (DataRow row in (GetSlateTableOfUser_a(item_ID) ?? new DataTable()).Rows)
+            foreach (DataRow row in (GetSlateTableOfUser_a(uid) ?? new DataTable()).Rows)
             {
                 slate = new Slate();
                 slate.Slate_ID = (int)row["Slate_ID"];
