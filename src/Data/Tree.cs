@@ -320,7 +320,7 @@ namespace Quavazo.Data
 			}
 			// Keeps the node's bits above 16 and takes the parent's low 16. Node 0x10003 under
 			// parent 0x0005 becomes 0x10005.
-			node.flag=(node.flag&~65535)|(parent.flag&Node.MaskInheritance);	// Inheritance Flag
+			node.flag=(node.flag&~Node.MaskInheritance)|(parent.flag&Node.MaskInheritance);	// Inheritance Flag
 			node.parent=parent;
 			Node srcNode;
 			try

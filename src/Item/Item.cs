@@ -53,7 +53,7 @@ namespace Quavazo.Item
         {
             get
             {
-                return (int)(item_Creation_DateTime.Ticks % 0x7fffffff);
+                return (int)(item_Creation_DateTime.Ticks % int.MaxValue);
             }
         }
         public int Item_Input_Type
