@@ -52,7 +52,7 @@ namespace Quavazo.AntiSpam
             for (int i = 0; i < text.Length; i++)
             {
 
-                float x1 = (float)(i * stepx);
+                float x1 = i * stepx;
                 // Each char's corners are set in by up to a fifth of its column width and of the
                 // image height.
                 float x2 = (float)(x1 + rnd.NextDouble() * stepx / 5);

@@ -81,7 +81,7 @@ namespace Quavazo.Data
 				return 0;
 			else
 			{
-				al.Add(((object[])cells.Clone()));
+				al.Add(cells.Clone());
 				return 1;
 			}
 		}

@@ -560,20 +560,17 @@ namespace Quavazo.Data
 			{
 				ArrayList nodelist=new ArrayList();
 				Stack stack=new Stack();
-				Node itemTmp;
-				foreach(object obj in getNodes())
+				foreach(Node child in getNodes())
 				{
-					itemTmp=(Node)obj;
-					stack.Push(itemTmp);
+					stack.Push(child);
 				}
 				while(stack.Count>0)
 				{
 					Node item=(Node)stack.Pop();
 					nodelist.Add(item);
-					foreach(object obj in item.getNodes())
+					foreach(Node child in item.getNodes())
 					{
-						itemTmp=(Node)obj;
-						stack.Push(itemTmp);
+						stack.Push(child);
 					}
 				}
 				return nodelist.ToArray(GetType());
@@ -585,25 +582,22 @@ namespace Quavazo.Data
 			{
 				ArrayList nodelist=new ArrayList();
 				Stack stack=new Stack();
-				Node itemTmp;
-				foreach(object obj in getNodes())
+				foreach(Node child in getNodes())
 				{
-					itemTmp=(Node)obj;
-					if(itemTmp.isActive  ||  includeInactive)
+					if(child.isActive  ||  includeInactive)
 					{
-						stack.Push(itemTmp);
+						stack.Push(child);
 					}
 				}
 				while(stack.Count>0)
 				{
 					Node item=(Node)stack.Pop();
 					nodelist.Add(item);
-					foreach(object obj in item.getNodes())
+					foreach(Node child in item.getNodes())
 					{
-						itemTmp=(Node)obj;
-						if(itemTmp.isActive  ||  includeInactive)
+						if(child.isActive  ||  includeInactive)
 						{
-							stack.Push(itemTmp);
+							stack.Push(child);
 						}
 					}
 				}
@@ -635,7 +629,7 @@ namespace Quavazo.Data
 				while(item!=null)
 				{
 					nodelist.Add(item);
-					if((object)item==(object)newRoot)
+					if(item==newRoot)
 						break;
 					item=item.Parent;
 				}

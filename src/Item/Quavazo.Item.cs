@@ -184,10 +184,9 @@ namespace Quavazo.Item
 							// lets one failing item leave the others unaffected.
 							if (!item.Item_User.IsRobot)
 							{
-                                TimeSpan ts;
 								// Days left until disposal, truncated toward zero; negative once
 								// overdue.
-								ts = item.Item_Dispose_DateTime - DateTime.Now;
+								TimeSpan ts = item.Item_Dispose_DateTime - DateTime.Now;
 								sw.WriteLine("{0}\t{1}\t{2}\t{3}-{4}\t{5}\t{6}\t{7}\t{8}",
 									item.Item_User.User_Email, item.Item_User.User_Name, item.Item_Name,
 									item.Item_ID, item.RND,

@@ -85,8 +85,8 @@ namespace Quavazo.Service
         {
             // Keys and Values of an unchanged Hashtable enumerate in matching order, which keeps
             // the two arrays aligned for Array.Sort.
-            object[] keyAry = (object[])(new ArrayList(table.Keys).ToArray());
-            int[] valueAry = (int[])(new ArrayList(table.Values).ToArray(typeof(int)));
+            object[] keyAry = new ArrayList(table.Keys).ToArray();
+            int[] valueAry = (int[])new ArrayList(table.Values).ToArray(typeof(int));
             Array.Sort(valueAry, keyAry);
             for (int i = keyAry.Length / 2 - 1; i >= 0; i--)
             {

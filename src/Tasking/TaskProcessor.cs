@@ -132,7 +132,6 @@ namespace Quavazo.Tasking
         }
         private void Run()
         {
-            Thread thread;
             try
             {
                 do
@@ -176,8 +175,7 @@ namespace Quavazo.Tasking
                 Quavazo.MonitorServices.Monitor.Trace(TraceLevel.Verbose, this, "Thread exit");
                 lock (threads)
                 {
-                    thread = Thread.CurrentThread;
-                    threads.Remove(thread);
+                    threads.Remove(Thread.CurrentThread);
                     // The last worker out sets canrun back to true so that a later start can
                     // proceed.
                     if (threads.Count == 0)

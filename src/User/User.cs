@@ -69,7 +69,7 @@ namespace Quavazo.User
         /// <returns></returns>
         private bool GetOneUser_Status_Flags(int i)
         {
-            return (user_Status_Flags & (1 << i)) == 0 ? false : true;
+            return (user_Status_Flags & (1 << i)) != 0;
         }
 
 

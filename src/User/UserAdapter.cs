@@ -54,7 +54,6 @@ namespace Quavazo.User
         public bool Initialize()
         {
             {
-                int user_ID = 0;
                 #region get user
                 nameTable.Clear();
                 emailTable.Clear();
@@ -72,9 +71,8 @@ namespace Quavazo.User
 
                 foreach (DataRow row in userData.Rows)
                 {
-                    user_ID = idp.GetIntField(row, "user_ID");
                     User user = new User();
-                    user.User_ID = user_ID;
+                    user.User_ID = idp.GetIntField(row, "user_ID");
                     user.User_Name = idp.GetStringField(row, "User_Name").Trim();
                     user.User_Score = (int)row["User_Score"];
                     user.User_Role = (int)row["User_Role"];
